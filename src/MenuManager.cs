@@ -42,6 +42,16 @@ public class MenuManager : MonoBehaviour
             GBNHZshow.Instance.ShowNow();
             PlayerPrefs.SetInt("MenuShowADS", 0);
         }
+
+        LoadPlayerData();
+        UpdateStars(lvlButton.Length);
+
+        // Set to 1 by GameManager.LoadMenulLevel, which opens the menu on its level list.
+        if (PlayerPrefs.GetInt("param_level", 0) == 1)
+        {
+            ShowPanel(LevelMenu);
+            HidePanel(MainMenu);
+        }
     }
 
     void LoadPlayerData()
