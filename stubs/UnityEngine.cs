@@ -260,7 +260,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float FrameSeconds = 0.02f;
+        internal const float FrameSeconds = 0.02f;
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static string scene;
         internal static readonly List<Component> components = new List<Component>();
