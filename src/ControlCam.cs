@@ -321,8 +321,7 @@ public class ControlCam : MonoBehaviour
 
     public void light()
     {
-        // k becomes the first active camera's index, or the last index if none is active. LightOff
-        // reuses that k, which is 0 before light() runs.
+        // k becomes the first active camera's index, or the last index if none is active.
         for (int count = 0; count < cam.Length; count++)
         {
             k = count;
@@ -344,9 +343,12 @@ public class ControlCam : MonoBehaviour
 
     public void LightOff()
     {
-        if (spot[k].activeSelf)
+        for (int count = 0; count < spot.Length; count++)
         {
-            spot[k].SetActive(false);
+            if (spot[count].activeSelf)
+            {
+                spot[count].SetActive(false);
+            }
         }
     }
 

@@ -375,9 +375,8 @@ public class botcontroller : MonoBehaviour {
 	}
 
 	void visible(){
-		// This is the GameObject's own name; it ends as the last non-Camera collider hit on the
-		// way to the active camera.
-		name = "Camera";
+		// It ends as the last non-Camera collider hit on the way to the active camera.
+		string name = "Camera";
 		// With the second-to-last camera selected no check runs and isActive keeps its last value.
 		if (cc.activCam != cc.cam.Length - 2) {
 			Vector3 direction = cc.cam [cc.activCam].transform.position - transform.position;

@@ -35,7 +35,7 @@ public bool isActive = false;
 	}
 
 	void visible(){
-		name = "Camera";
+		string name = "Camera";
 		if (cc.activCam != cc.cam.Length - 2) {
 			Vector3 direction = cc.cam [cc.activCam].transform.position - transform.position;
 			float distance = direction.magnitude;

@@ -127,7 +127,7 @@ public class GameTests
     [Fact]
     public void PowerOutShowsLoseEnergyThenReviveGivesSomePowerAndTheNextOutLoses()
     {
-        var cc = Game("start", "run 1001", "cam 1", "cam 2");
+        var cc = Game("start", "cam 0", "light", "run 1001", "cam 1", "light", "cam 2");
         cc.energy.fillAmount = 0;
         Play("run 300");
         Assert.True(cc.cam[3].activeSelf);
@@ -135,6 +135,7 @@ public class GameTests
         Assert.False(cc.Lose.activeSelf);
 
         Play("revive");
+        Assert.Equal(new[] { false, false, false, false }, System.Array.ConvertAll(cc.spot, spot => spot.activeSelf));
         Assert.Equal(0.15f, cc.energy.fillAmount);
         Assert.Equal(2, cc.activCam);
         Assert.True(cc.cam[2].activeSelf);
