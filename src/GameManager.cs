@@ -1,16 +1,10 @@
 using UnityEngine;
 using System;
-using System.Collections.Generic;
 
 // GameManager manages game state and GUI screens
 
 public class GameManager : MonoBehaviour
 {
-    /// <summary>
-    /// Not read or written anywhere in this class.
-    /// </summary>
-    private static Dictionary<string, int> v;
-
     public enum GameState
     {
         Play,
