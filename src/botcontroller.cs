@@ -246,11 +246,10 @@ public class botcontroller : MonoBehaviour {
 	/// ends.
 	/// </summary>
 	Transform changer(Transform[] Ch){
-		Transform CW = CurrWP;
-		Transform Ct = Ch[Random.Range(1, Ch.Length)].GetComponent<Transform>();
-		while (CW == Ct)
+		Transform Ct = Ch[Random.Range(1, Ch.Length)];
+		while (CurrWP == Ct)
 		{
-			Ct = Ch[Random.Range(1, Ch.Length)].GetComponent<Transform>();
+			Ct = Ch[Random.Range(1, Ch.Length)];
 		}
 		return Ct;
 	}

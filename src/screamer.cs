@@ -8,7 +8,6 @@ public class screamer : MonoBehaviour {
     public ControlCam cc;
     public void StartC()
     {
-    Vector3 direction = scremhead[type].transform.position - transform.position;
 		cc.timer = 2000;
     countt = 1;
     counttR = -1;
