@@ -52,7 +52,7 @@ public class GameTests
         var cc = Game("start", "cam 0");
         Assert.Equal(0, cc.activCam);
         Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(cc.cam, view => view.activeSelf));
-        Assert.Equal(1 - 0.005f / 2, cc.energy.fillAmount, 5);
+        Assert.Equal(1 - cc.deltaEnergy / 2, cc.energy.fillAmount, 5);
 
         int ads = Ads;
         for (int tap = 2; tap <= 40; tap++)
@@ -71,7 +71,7 @@ public class GameTests
         Assert.True(cc.spot[0].activeSelf);
         float power = cc.energy.fillAmount;
         Play("run 100");
-        Assert.Equal(power - 0.005f, cc.energy.fillAmount, 5);
+        Assert.Equal(power - cc.deltaEnergy, cc.energy.fillAmount, 5);
 
         Play("light");
         Assert.False(cc.spot[0].activeSelf);
@@ -87,7 +87,7 @@ public class GameTests
         Assert.True(cc.doorR.activeSelf);
         float power = cc.energy.fillAmount;
         Play("run 100");
-        Assert.Equal(power - 0.005f * 2, cc.energy.fillAmount, 5);
+        Assert.Equal(power - cc.deltaEnergy * 2, cc.energy.fillAmount, 5);
 
         Play("door R", "door L", "cam 0");
         Assert.False(cc.closeR);
